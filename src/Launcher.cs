@@ -54,11 +54,11 @@ namespace PDFGenerator
             catch (Exception ex)
             {
                 result = string.Format("Conversion failed. {0}", ex.Message);
+                return result;
             }
 
-            // Only an exact, case-sensitive "Y" opens the file, and a null OpenFile throws here,
-            // outside any try block.
-            if (OpenFile.Equals("Y"))
+            // Only an exact, case-sensitive "Y" opens the file; a null OpenFile opens nothing.
+            if ("Y".Equals(OpenFile))
             {
                 // open pdf in a viewer
                 try
@@ -69,8 +69,6 @@ namespace PDFGenerator
                 }
                 catch (Exception ex)
                 {
-                    // This also runs after a failed conversion and then replaces the failure
-                    // message.
                     result = string.Format("Conversion succeeded but cannot open '{0}'. {1}", outPdfFile, ex.Message);
                 }
             }
